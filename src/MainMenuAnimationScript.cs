@@ -1,0 +1,46 @@
+using UnityEngine;
+
+public class MainMenuAnimationScript : MonoBehaviour {
+
+	public GameObject img1;
+	public GameObject img2;
+	public GameObject img3;
+	public GameObject img4;
+	
+	int currentImg;
+	// Use this for initialization
+	void Start () {
+		Time.timeScale = 1;
+		currentImg = 1;
+
+		// Cycles through the four images every 6 seconds from the start.
+		InvokeRepeating("playAnimation", 0f, 6);
+	}
+
+	void playAnimation() {
+		HideAll();
+
+		if(currentImg == 1) {
+			img1.SetActive(true);
+		} else if(currentImg == 2) {
+			img2.SetActive(true);
+		} else if(currentImg == 3) {
+			img3.SetActive(true);
+		} else if(currentImg == 4) {
+			img4.SetActive(true);
+		}
+
+		currentImg ++;
+
+		// Wraps back to the first image after the fourth.
+		if(currentImg>4)
+			currentImg = 1;
+	}
+
+
+	void HideAll() {
+	}
+	// Update is called once per frame
+	void Update () {
+	}
+}
