@@ -36,7 +36,7 @@ public class MainMenuScriptNew : MonoBehaviour {
 	public void FreeModeButtonClicked() {
 		PlayerPrefs.SetInt("ModeSelection", 0);
 		// Loads a scene by this exact name; it must match the build's scene name.
-		Application.LoadLevel("Evnironment Selection");
+		Application.LoadLevel("Environment Selection");
 	}
 
 	public void PlayButtonClicked() {
