@@ -18,7 +18,7 @@ namespace UnityEngine {
 		}
 
 		public static void Destroy(Object obj) {
-			GameObject go = obj as GameObject ?? ((Component)obj).gameObject;
+			GameObject go = (GameObject)obj;
 			Engine.Objects.RemoveAll(g => g == go || g.transform.IsChildOf(go.transform));
 			Engine.Invokes.RemoveAll(i => !Engine.Objects.Contains(i.behaviour.gameObject));
 			Engine.Show(go.name + " destroyed");
