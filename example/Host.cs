@@ -23,16 +23,14 @@ public static class Host {
 	public static void Run(string line) {
 		string[] w = line.Trim().Split(' ');
 		if (w[0] == "" || w[0].StartsWith("#")) return;
-		if (w[0] == "wait") {
+		switch (w[0]) {
+		case "wait":
 			for (int i = (int)Math.Round(double.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture) / Engine.FrameTime); i > 0; i--) Engine.Frame();
 			return;
-		}
-		if (w[0] == "look") {
+		case "look":
 			GameObject o = Engine.Named(w[1]);
 			Console.WriteLine(o == null ? w[1] + " not found" : o.name + (o.activeInHierarchy ? " shown" : " hidden") + " at " + o.transform.position + " turned " + o.transform.rotation);
 			return;
-		}
-		switch (w[0]) {
 		case "load": Engine.Load(string.Join(" ", w.Skip(1))); break;
 		case "key": Engine.key = Enum.Parse<KeyCode>(w[1]); break;
 		case "click": Send(w[1], w[2], w.Length < 4 ? new object[0] : new[] { int.TryParse(w[3], out int n) ? n : (object)GameObject.Find(w[3])?.transform }); break;

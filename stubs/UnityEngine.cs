@@ -339,7 +339,7 @@ namespace UnityEngine {
 		}
 
 		public static GameObject Named(string name) {
-			return Objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy) ?? Objects.FirstOrDefault(g => g.name == name);
+			return GameObject.Find(name) ?? Objects.FirstOrDefault(g => g.name == name);
 		}
 	}
 }
