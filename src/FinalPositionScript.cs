@@ -84,15 +84,15 @@ public class FinalPositionScript : MonoBehaviour {
 		}
 		Characters.SetActive(true);
 
-		GameObject char1 = transform.Find("Characters").gameObject;
+		GameObject characters = transform.Find("Characters").gameObject;
 
-		char1.transform.GetChild(0).GetComponent<SWS.splineMove>().enabled = true;
-		char1.transform.GetChild(1).GetComponent<SWS.splineMove>().enabled = true;
-		char1.transform.GetChild(2).GetComponent<SWS.splineMove>().enabled = true;
+		characters.transform.GetChild(0).GetComponent<SWS.splineMove>().enabled = true;
+		characters.transform.GetChild(1).GetComponent<SWS.splineMove>().enabled = true;
+		characters.transform.GetChild(2).GetComponent<SWS.splineMove>().enabled = true;
 
-		char1.transform.GetChild(0).GetComponent<Animator>().SetBool("walk", true);
-		char1.transform.GetChild(1).GetComponent<Animator>().SetBool("walk", true);
-		char1.transform.GetChild(2).GetComponent<Animator>().SetBool("walk", true);
+		characters.transform.GetChild(0).GetComponent<Animator>().SetBool("walk", true);
+		characters.transform.GetChild(1).GetComponent<Animator>().SetBool("walk", true);
+		characters.transform.GetChild(2).GetComponent<Animator>().SetBool("walk", true);
 	}
 
 	void OnTriggerEnter(Collider other) {

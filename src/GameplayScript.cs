@@ -31,7 +31,7 @@ public class GameplayScript : MonoBehaviour {
 
 	void Awake(){
 
-		GameObject vehicle = (GameObject) Instantiate(Resources.Load("LEVELS 10", typeof(GameObject)));
+		Instantiate(Resources.Load("LEVELS 10", typeof(GameObject)));
 		Debug.Log(FindObjectOfType<VehicleManager>().defaultVehicle);
 
 	}

@@ -130,15 +130,15 @@ public class ParkingPositionScript : MonoBehaviour {
 			bus.GetComponent<Animator>().SetBool("open", true);
 		}
 		// Expects a child named Characters with three walkers, each with splineMove and Animator.
-		GameObject char1 = transform.Find("Characters").gameObject;
+		GameObject characters = transform.Find("Characters").gameObject;
 		print("vv");
-		char1.transform.GetChild(0).GetComponent<SWS.splineMove>().enabled = true;
-		char1.transform.GetChild(1).GetComponent<SWS.splineMove>().enabled = true;
-		char1.transform.GetChild(2).GetComponent<SWS.splineMove>().enabled = true;
+		characters.transform.GetChild(0).GetComponent<SWS.splineMove>().enabled = true;
+		characters.transform.GetChild(1).GetComponent<SWS.splineMove>().enabled = true;
+		characters.transform.GetChild(2).GetComponent<SWS.splineMove>().enabled = true;
 
-		char1.transform.GetChild(0).GetComponent<Animator>().SetBool("walk", true);
-		char1.transform.GetChild(1).GetComponent<Animator>().SetBool("walk", true);
-		char1.transform.GetChild(2).GetComponent<Animator>().SetBool("walk", true);
+		characters.transform.GetChild(0).GetComponent<Animator>().SetBool("walk", true);
+		characters.transform.GetChild(1).GetComponent<Animator>().SetBool("walk", true);
+		characters.transform.GetChild(2).GetComponent<Animator>().SetBool("walk", true);
 
 		OpenGateButton.SetActive(false);
 	}
